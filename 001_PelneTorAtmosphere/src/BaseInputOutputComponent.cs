@@ -2,6 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 
 using Crestron.SimplSharp;
+using ZENLETIX.SimplSharp.Library.IO.Utilities;
 
 namespace PelneTor.Atmosphere
 {
