@@ -393,11 +393,12 @@ namespace PelneTor.Atmosphere {
 							GetInitialized();
 						else
 							ProcessResponse(message);
+						// Cleared first, since GoodResponse may send the next request at once.
+						lastOut = null;
 						// GoodResponse is reported only when a request was outstanding.
 						// Unsolicited data such as subscription updates goes straight to the
 						// components.
 						comm.GoodResponse();
-						lastOut = null;
 						// The initialized state is raised once every component reports
 						// initialized, and the initializing guard is cleared then.
 						if (initialized == false && IsInitialized()) {
