@@ -129,6 +129,16 @@ namespace Tests
             return Run(string.Format("{0} {1} 1", module, signal), string.Format("{0} {1} 0", module, signal));
         }
 
+        /// <summary>
+        /// Sets an analog input, then pushes the input that sends it.
+        /// </summary>
+        public int Set(string module, string input, string value, string trigger)
+        {
+            int mark = Run(string.Format("{0} {1} {2}", module, input, value));
+            Push(module, trigger);
+            return mark;
+        }
+
         public void Dispose()
         {
             Host.Stop();

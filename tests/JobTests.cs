@@ -101,13 +101,11 @@ namespace Tests
         public void Job04_MixModule()
         {
             Assert.True(f.Output.Contains("mix1.MIX_NAME = Main Mix"));
-            int mark = f.Run("mix1 NEW_LEVEL_DB -20");
-            f.Push("mix1", "SET_NEW_LEVEL_DB");
+            int mark = f.Set("mix1", "NEW_LEVEL_DB", "-20", "SET_NEW_LEVEL_DB");
             f.Output.WaitFor("mix1.CURRENT_LEVEL_DB = 65516", mark);
             f.Output.WaitFor("mix1.CURRENT_LEVEL_PERCENT = 49151", mark);
 
-            mark = f.Run("mix1 NEW_LEVEL_PERCENT 32768");
-            f.Push("mix1", "SET_NEW_LEVEL_PERCENT");
+            mark = f.Set("mix1", "NEW_LEVEL_PERCENT", "32768", "SET_NEW_LEVEL_PERCENT");
             f.Output.WaitFor("mix1.CURRENT_LEVEL_DB = 65496", mark);
 
             f.Output.WaitFor("mix1.IS_MUTED = 1", f.Push("mix1", "MUTE_ON"));
@@ -141,13 +139,11 @@ namespace Tests
             Assert.True(f.Output.Contains("zone1.ZONE_NAME = Lobby"));
             Assert.True(f.Output.Contains("zone2.ZONE_NAME = Dining Room"));
 
-            int mark = f.Run("zone2 NEW_LEVEL_DB -12");
-            f.Push("zone2", "SET_NEW_LEVEL_DB");
+            int mark = f.Set("zone2", "NEW_LEVEL_DB", "-12", "SET_NEW_LEVEL_DB");
             f.Output.WaitFor("zone2.CURRENT_LEVEL_DB = 65524", mark);
             f.Output.WaitFor("zone2.IS_MUTED = 0", f.Push("zone2", "MUTE_TOGGLE"));
 
-            mark = f.Run("zone2 NEW_SOURCE 3");
-            f.Push("zone2", "SET_NEW_SOURCE");
+            mark = f.Set("zone2", "NEW_SOURCE", "3", "SET_NEW_SOURCE");
             f.Output.WaitFor("zone2.CURRENT_SOURCE = 3", mark);
 
             mark = f.Output.Mark();
@@ -166,8 +162,7 @@ namespace Tests
             f.Output.WaitFor("group1.IS_ACTIVE = 1", f.Push("group1", "ACTIVE_ON"));
             f.Output.WaitFor("group1.IS_MUTED = 1", f.Push("group1", "MUTE_TOGGLE"));
 
-            int mark = f.Run("group1 NEW_SOURCE 2");
-            f.Push("group1", "SET_NEW_SOURCE");
+            int mark = f.Set("group1", "NEW_SOURCE", "2", "SET_NEW_SOURCE");
             f.Output.WaitFor("group1.CURRENT_SOURCE = 2", mark);
         }
 
@@ -196,13 +191,11 @@ namespace Tests
             Assert.True(f.Output.Contains("bells.CURRENT_BELL_SCHEDULE_INDEX = 1"));
             Assert.True(f.Output.Contains("bells.CURRENT_BELL_SCHEDULE_NAME = Normal Day"));
 
-            int mark = f.Run("bells NEW_TODAYS_BELL_SCHEDULE 2");
-            f.Push("bells", "SET_TODAYS_BELL_SCHEDULE");
+            int mark = f.Set("bells", "NEW_TODAYS_BELL_SCHEDULE", "2", "SET_TODAYS_BELL_SCHEDULE");
             f.Output.WaitFor("bells.CURRENT_BELL_SCHEDULE_INDEX = 2", mark);
             f.Output.WaitFor("bells.CURRENT_BELL_SCHEDULE_NAME = Exam Day", mark);
 
-            mark = f.Run("bells NEW_TODAYS_BELL_SCHEDULE 0");
-            f.Push("bells", "SET_TODAYS_BELL_SCHEDULE");
+            mark = f.Set("bells", "NEW_TODAYS_BELL_SCHEDULE", "0", "SET_TODAYS_BELL_SCHEDULE");
             f.Output.WaitFor("bells.CURRENT_BELL_SCHEDULE_NAME = None", mark);
         }
 

@@ -22,12 +22,6 @@ namespace Crestron.Logos.SplusObjects
 
     public class SignalEventArgs : EventArgs
     {
-        public SignalEventArgs(Signal signal)
-        {
-            Signal = signal;
-        }
-
-        public Signal Signal { get; private set; }
     }
 
     public class InputChangeHandlerWrapper
@@ -58,7 +52,7 @@ namespace Crestron.Logos.SplusObjects
 
         public uint Number { get; private set; }
 
-        public SplusObject Owner { get; private set; }
+        protected SplusObject Owner { get; private set; }
     }
 
     public class DigitalInput : Signal
@@ -89,7 +83,7 @@ namespace Crestron.Logos.SplusObjects
 
                 this.value = level;
                 foreach (InputChangeHandlerWrapper handler in level == 1 ? OnDigitalPush : OnDigitalRelease)
-                    handler.Invoke(new SignalEventArgs(this));
+                    handler.Invoke(new SignalEventArgs());
             }
         }
     }
@@ -106,13 +100,16 @@ namespace Crestron.Logos.SplusObjects
         }
     }
 
-    public class DigitalOutput : Signal
+    /// <summary>
+    /// An output: each write is reported to the host.
+    /// </summary>
+    public class Output<T> : Signal
     {
-        private int value;
+        private T value;
 
-        public DigitalOutput(uint number, SplusObject owner) : base(number, owner) { }
+        public Output(uint number, SplusObject owner) : base(number, owner) { }
 
-        public int Value
+        public T Value
         {
             get { return value; }
             set
@@ -123,32 +120,22 @@ namespace Crestron.Logos.SplusObjects
         }
     }
 
-    public class AnalogOutput : Signal
+    public class DigitalOutput : Output<int>
     {
-        private ushort value;
+        public DigitalOutput(uint number, SplusObject owner) : base(number, owner) { }
+    }
 
+    public class AnalogOutput : Output<ushort>
+    {
         public AnalogOutput(uint number, SplusObject owner) : base(number, owner) { }
-
-        public ushort Value
-        {
-            get { return value; }
-            set
-            {
-                this.value = value;
-                Owner.OutputChanged(this, value);
-            }
-        }
     }
 
     public class StringOutput : Signal
     {
         public StringOutput(uint number, SplusObject owner) : base(number, owner) { }
 
-        public string Value { get; private set; }
-
         public void UpdateValue(string value)
         {
-            Value = value;
             Owner.OutputChanged(this, value);
         }
     }
