@@ -39,21 +39,6 @@ namespace Crestron.SimplSharp.CrestronSockets
     public delegate void TCPClientSocketStatusChangeEventHandler(TCPClient client, SocketStatus status);
     public delegate void UDPServerReceiveCallback(UDPServer server, int bytesReceived);
 
-    internal static class Callback
-    {
-        public static void Run(string source, Action action)
-        {
-            try
-            {
-                action();
-            }
-            catch (Exception e)
-            {
-                ErrorLog.Exception(source, e);
-            }
-        }
-    }
-
     public class TCPClient : IDisposable
     {
         private readonly string address;

@@ -24,17 +24,8 @@ namespace Crestron.SimplSharp
 
         private void OnElapsed(object state)
         {
-            if (stopped)
-                return;
-
-            try
-            {
-                callback(null);
-            }
-            catch (Exception e)
-            {
-                ErrorLog.Exception("CTimer callback", e);
-            }
+            if (!stopped)
+                Callback.Run("CTimer callback", () => callback(null));
         }
 
         public void Stop()
@@ -81,6 +72,24 @@ namespace Crestron.SimplSharp
         public void Close() { owner.Dispose(); }
         public void ReleaseMutex() { owner.Release(); }
         public bool WaitForMutex() { owner.Wait(); return true; }
+    }
+
+    /// <summary>
+    /// Runs a caller's callback; what it throws is logged, never passed on.
+    /// </summary>
+    internal static class Callback
+    {
+        public static void Run(string source, Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                ErrorLog.Exception(source, e);
+            }
+        }
     }
 
     public static class ErrorLog
