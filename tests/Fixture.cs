@@ -15,6 +15,19 @@ using Xunit.Sdk;
 
 namespace Tests
 {
+    internal static class ThreadPoolSize
+    {
+        /// <summary>
+        /// The tests wait by blocking pool threads, which the timers and sockets need as well; with
+        /// the default of one per core, a timer could run a second late.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Grow()
+        {
+            ThreadPool.SetMinThreads(32, 32);
+        }
+    }
+
     /// <summary>
     /// Lines written by a host or a device, to wait on from a mark.
     /// </summary>
