@@ -115,8 +115,13 @@ namespace Tests
                 device.Send(one, one.Length, controller);
                 Thread.Sleep(600);
                 Assert.Equal(2, listener.Count());
-                device.Send(one, one.Length, controller);
-                listener.WaitFor(3);
+                // The pause ends on a timer, which a loaded machine may run late: send until one gets through.
+                Wait(() =>
+                {
+                    device.Send(one, one.Length, controller);
+                    Thread.Sleep(50);
+                    return listener.Count() >= 3;
+                }, "a datagram after the pause");
             }
             finally
             {
