@@ -93,6 +93,7 @@ namespace Tests
             mark = f.Run("processor1 Disconnect");
             f.Output.WaitFor("processor1.OnCommunicatingChange = 0", mark);
             f.Output.WaitFor("zone1.IS_INITIALIZED = 0", mark);
+            f.Output.WaitFor("message1.IS_INITIALIZED = 0", mark);
             mark = f.Run("processor1 Connect", "processor1 EnableDebug 0");
             f.Output.WaitFor("processor1.OnInitializedChange = 1", mark, 10000);
         }

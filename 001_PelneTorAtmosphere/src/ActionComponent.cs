@@ -95,6 +95,7 @@ namespace PelneTor.Atmosphere {
         }
         
         public override void UpdateAll() {
+            UpdateInitialized();
             UpdateName();
         }
 
