@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using PelneTor.Atmosphere;
 using ZENLETIX.SimplSharp.Library.Comm.Model;
@@ -10,6 +11,7 @@ namespace Tests
     public class RecordingProcessor : IProcessor
     {
         public readonly List<string> Sent = new List<string>();
+        public Action OnEnqueue;
         private readonly ushort processorId;
 
         public RecordingProcessor(ushort id)
@@ -31,6 +33,8 @@ namespace Tests
         public void Enqueue(MessagePackage<Request> message, ushort priority)
         {
             Sent.Add(message.Message.ToString());
+            if (OnEnqueue != null)
+                OnEnqueue();
         }
     }
 }

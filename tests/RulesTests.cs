@@ -1,3 +1,4 @@
+using System.Threading;
 using Newtonsoft.Json.Linq;
 using PelneTor.Atmosphere;
 using Xunit;
@@ -20,6 +21,7 @@ namespace Tests
         {
             Assert.Equal("{\"a\":{\"b\":1}}", ResponseCleaner.CleanResponse("\u0000junk {\"a\":{\"b\":1}}\r\n"));
             Assert.Null(ResponseCleaner.CleanResponse("no braces\n"));
+            Assert.Null(ResponseCleaner.CleanResponse("} closed before opened {\n"));
         }
 
         [Fact]
@@ -67,6 +69,30 @@ namespace Tests
             Assert.Equal(1, initialized);
             Assert.Equal(5, processor.Sent.Count);
             Assert.All(processor.Sent, sent => Assert.Contains("\"method\":\"sub\"", sent));
+        }
+
+        [Fact]
+        public void RampStoppedWhileATickSendsItsStepSendsNoMoreSteps()
+        {
+            RecordingProcessor processor = new RecordingProcessor(0);
+            ZoneComponent zone = new ZoneComponent();
+            zone.SetCommandProcessor(processor);
+            ManualResetEventSlim sending = new ManualResetEventSlim(), stopped = new ManualResetEventSlim();
+            // The timer's first step waits in Enqueue until the ramp has been stopped.
+            processor.OnEnqueue = () => { if (processor.Sent.Count == 2) { sending.Set(); stopped.Wait(5000); } };
+            try
+            {
+                zone.RampLevelUp();
+                Assert.True(sending.Wait(5000));
+                zone.RampLevelStop();
+                stopped.Set();
+                Thread.Sleep(1200);
+                Assert.Equal(2, processor.Sent.Count);
+            }
+            finally
+            {
+                zone.Dispose();
+            }
         }
 
         [Fact]

@@ -65,6 +65,7 @@ namespace PelneTor.Atmosphere
 
         protected CTimer rampTimer;
         protected RampType currentRamp;
+        private readonly object rampLock = new object();
 
         #endregion
 
@@ -131,7 +132,8 @@ namespace PelneTor.Atmosphere
                     var levelPercent = (ushort)(level.state.HasValue ? level.state.Value.Scale((short)Constants.MIN_LEVEL_DB, (short)Constants.MAX_LEVEL_DB, (ushort)Constants.MIN_LEVEL_PERCENT, ushort.MaxValue) : 0);
 
                     OnLevelDbChange(this, new Int16EventArgs(levelDb));
-                    OnLevelPercentChange(this, new UInt16EventArgs(levelPercent));
+                    if (OnLevelPercentChange != null)
+                        OnLevelPercentChange(this, new UInt16EventArgs(levelPercent));
                 }
             }
             catch (Exception e)
@@ -151,7 +153,8 @@ namespace PelneTor.Atmosphere
                     var meterPercent = (ushort)(meter.state.HasValue ? meter.state.Value.Scale((short)Constants.MIN_LEVEL_DB, (short)Constants.MAX_LEVEL_DB, (ushort)Constants.MIN_LEVEL_PERCENT, ushort.MaxValue) : 0);
 
                     OnMeterDbChange(this, new Int16EventArgs(meterDb));
-                    OnMeterPercentChange(this, new UInt16EventArgs(meterPercent));
+                    if (OnMeterPercentChange != null)
+                        OnMeterPercentChange(this, new UInt16EventArgs(meterPercent));
                 }
             }
             catch (Exception e)
@@ -339,17 +342,19 @@ namespace PelneTor.Atmosphere
         /// </summary>
         private void StartRampTimer()
         {
-            if (rampTimer == null)
-                rampTimer = new CTimer(new CTimerCallbackFunction(RampTimerEvent), RAMP_TIME);
+            lock (rampLock)
+                if (rampTimer == null)
+                    rampTimer = new CTimer(new CTimerCallbackFunction(RampTimerEvent), RAMP_TIME);
         }
 
         private void StopRampTimer()
         {
-            if (rampTimer != null)
-            {
-                rampTimer.Dispose();
-                rampTimer = null;
-            }
+            lock (rampLock)
+                if (rampTimer != null)
+                {
+                    rampTimer.Dispose();
+                    rampTimer = null;
+                }
         }
 
         private void RestartRampTimer()
@@ -360,12 +365,14 @@ namespace PelneTor.Atmosphere
 
         /// <summary>
         /// Each tick sends one step and then creates a new timer, giving one step every RAMP_TIME
-        /// until RampLevelStop.
+        /// until RampLevelStop. A stop made while the step is sent leaves no timer to restart.
         /// </summary>
         private void RampTimerEvent(object sender)
         {
             Ramp();
-            RestartRampTimer();
+            lock (rampLock)
+                if (rampTimer != null)
+                    RestartRampTimer();
         }
 
         private void Ramp()

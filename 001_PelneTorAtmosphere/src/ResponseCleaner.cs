@@ -4,7 +4,7 @@ namespace PelneTor.Atmosphere {
     public class ResponseCleaner {
         /// <summary>
         /// Keeps the span from the first "{" to the last "}". Returns null if either brace is
-        /// missing.
+        /// missing or the last "}" comes before the first "{".
         /// </summary>
         public static string CleanResponse(string response) {
             int open = -1;
@@ -13,7 +13,7 @@ namespace PelneTor.Atmosphere {
             open = response.IndexOf("{");
             close = response.LastIndexOf("}");
 
-            if (open >= 0 && close >= 0) {
+            if (open >= 0 && close > open) {
                 return response.Substring(open, close - open + 1);
             }
 
