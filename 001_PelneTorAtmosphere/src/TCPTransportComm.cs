@@ -2,6 +2,7 @@ using Crestron.SimplSharp.CrestronSockets;
 using ZENLETIX.SimplSharp.Library.IO.Common;
 using ZENLETIX.SimplSharp.Library.IO.Utilities;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 
 namespace PelneTor.Atmosphere
@@ -81,6 +82,7 @@ namespace PelneTor.Atmosphere
 				if (this.client != null)
 				{
 					this.client.DisconnectFromServer();
+					this.client.Dispose();
 					this.client = null;
 				}
 			}
@@ -190,11 +192,11 @@ namespace PelneTor.Atmosphere
 						try
 						{
 							Response response = null;
-							// Type is picked by plain text search, so a notification whose data
-							// contains the word "result" is read as a GenericResponse.
-							if (rawData.Contains("result"))
+							// Type is picked by the reply's own members, "result" before "error".
+							JObject json = JObject.Parse(rawData);
+							if (json["result"] != null)
 								response = JsonConvert.DeserializeObject<GenericResponse>(rawData);
-							else if (rawData.Contains("error"))
+							else if (json["error"] != null)
 								response = JsonConvert.DeserializeObject<ErrorResponse>(rawData);
 							else
 								response = JsonConvert.DeserializeObject<StandardResponse>(rawData);
@@ -205,7 +207,11 @@ namespace PelneTor.Atmosphere
 									this.transportListener.TcpDataReceived(response);
 							}
 						}
-						catch { continue; }
+						catch (Exception ex)
+						{
+							this.Debug(string.Format("Deserialize.Exception - {0}", ex.Message));
+							continue;
+						}
 					}
 				}
 				catch (Exception ex)
@@ -215,8 +221,9 @@ namespace PelneTor.Atmosphere
 			}
 			finally
 			{
-				//Re-Arm the event
-				this.client.ReceiveDataAsync(new TCPClientReceiveCallback(this.OnClientReceiveCallback));
+				//Re-Arm the event, unless Disconnect has dropped this client meanwhile
+				if (client == this.client)
+					client.ReceiveDataAsync(new TCPClientReceiveCallback(this.OnClientReceiveCallback));
 			}
 		}
 

@@ -152,7 +152,10 @@ namespace PelneTor.Atmosphere
 											((IUDPTransportListener)this.transportListener).UdpDataReceived(response);
 									}
 								}
-								catch { }
+								catch (Exception ex)
+								{
+									this.Debug(string.Format("Deserialize.Exception - {0}", ex.Message));
+								}
 							}
 							else
 							{
