@@ -38,13 +38,14 @@ namespace PelneTor.Atmosphere {
         public abstract void Dispose();
 
         /// <summary>
-        /// The message is dropped until SetCommandProcessor has been called. Sender is set so the
-        /// processor knows which component made the request.
+        /// The message is dropped until SetCommandProcessor has been called, or when the state
+        /// builds no command. Sender is set so the processor knows which component made the request.
         /// </summary>
         protected void SendMessage(IComponentState state, MethodMap method, ushort priority) {
             if (commandProcessor != null) {
                 MessagePackage<Request> message = state.GetCommand(method);
-                message.Sender = this;
+                if (message != null)
+                    message.Sender = this;
                 commandProcessor.Enqueue(message, priority);
             }
         }
@@ -52,7 +53,8 @@ namespace PelneTor.Atmosphere {
         protected void SendMessage(IComponentState state, MethodMap method, string value, ushort priority) {
             if (commandProcessor != null) {
                 MessagePackage<Request> message = state.GetCommand(method, value);
-                message.Sender = this;
+                if (message != null)
+                    message.Sender = this;
                 commandProcessor.Enqueue(message, priority);
             }
         }

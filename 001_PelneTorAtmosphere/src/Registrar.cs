@@ -78,13 +78,26 @@ namespace PelneTor.Atmosphere
 
         /// <summary>
         /// Runs on the timer callback and notifies every registered processor, including ones that
-        /// registered earlier.
+        /// registered earlier. The processors are copied under the lock, as Register may add one
+        /// meanwhile.
         /// </summary>
         private static void OnDebounceTimerElasped(object sender)
         {
             if (processors != null)
             {
-                foreach (var processor in processors)
+                List<KeyValuePair<ushort, IProcessor>> registered;
+
+                try
+                {
+                    reglock.Enter();
+                    registered = processors.ToList();
+                }
+                finally
+                {
+                    reglock.Leave();
+                }
+
+                foreach (var processor in registered)
                 {
                     processor.Value.RegistrationFinished();
                 }
