@@ -3,8 +3,8 @@ using Newtonsoft.Json;
 namespace PelneTor.Atmosphere
 {
 	/// <summary>
-	/// Reply carrying an "error" member; chosen only when the line lacks "result", so a line with
-	/// both becomes a GenericResponse.
+	/// Reply carrying an "error" member; chosen only when the line lacks a "result" member, so a
+	/// line with both becomes a GenericResponse.
 	/// </summary>
 	public class ErrorResponse : Response
 	{

@@ -3,8 +3,8 @@ using Newtonsoft.Json;
 namespace PelneTor.Atmosphere
 {
 	/// <summary>
-	/// Reply carrying a "result" member; the TCP reader picks this type for any line containing the
-	/// text "result".
+	/// Reply carrying a "result" member; the TCP reader picks this type for any line that has that
+	/// member.
 	/// </summary>
 	public class GenericResponse : Response
 	{
