@@ -13,8 +13,7 @@ namespace PelneTor.Atmosphere {
 		public static readonly FormatMap VALUE = new FormatMap("val");
 		public static readonly FormatMap STRING = new FormatMap("str");
 
-		private string m;
-		public string cmd { get { return m; } set { m = value; } }
+		public string cmd { get; set; }
 
 		private FormatMap(string cmd) {
 			this.cmd = cmd;

@@ -20,8 +20,7 @@ namespace PelneTor.Atmosphere {
 		public static readonly MethodMap UNSUBSCRIBE = new MethodMap("unsub");
 		public static readonly MethodMap GET_RESPONSE = new MethodMap("getResp");
 
-		private string m;
-		public string cmd { get { return m; } set { m = value; } }
+		public string cmd { get; set; }
 
 		private MethodMap(string cmd) {
 			this.cmd = cmd;

@@ -3,8 +3,7 @@ namespace PelneTor.Atmosphere {
 	/// Base for JSON-RPC responses. jsonrpc defaults to "2.0", and ToString gives the JSON form.
 	/// </summary>
 	public abstract class Response {
-		private string m;
-		public string jsonrpc { get { return m; } set { m = value; } }
+		public string jsonrpc { get; set; }
 
 		public Response() {
 			this.jsonrpc = "2.0";

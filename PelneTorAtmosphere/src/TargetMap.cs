@@ -24,8 +24,7 @@ namespace PelneTor.Atmosphere {
 		public static readonly TargetMap LOUD_NOISE = new TargetMap("LoudNoise");
 		public static readonly TargetMap GPO_STATE = new TargetMap("GpoState");
 
-		private string m;
-		public string cmd { get { return m; } set { m = value; } }
+		public string cmd { get; set; }
 
 		private TargetMap(string cmd) {
 			this.cmd = cmd;
