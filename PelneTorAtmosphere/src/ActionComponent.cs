@@ -59,7 +59,7 @@ namespace PelneTor.Atmosphere {
 
         private void Subscribe() {
             Debug(string.Format("Subscribe"));
-            SendMessage(name, MethodMap.SUBSCRIBE, 0);
+            SendMessage(name, MethodMap.SUBSCRIBE, Constants.PRIORITY_COMMAND);
         }
 
         public void Configure(ushort commandProcessorID, ushort parameterIndex, ushort actionType) {
@@ -85,13 +85,13 @@ namespace PelneTor.Atmosphere {
                     Message = new RequestWithId(MethodMap.SET.cmd, new ValueParam(param, 0)),
                     Sender = this
                 };
-                commandProcessor.Enqueue(message, 0);
+                commandProcessor.Enqueue(message, Constants.PRIORITY_COMMAND);
             }
         }
 
         public override void Poll() {
             Debug(string.Format("Poll"));
-            SendMessage(name, MethodMap.GET, 1);
+            SendMessage(name, MethodMap.GET, Constants.PRIORITY_QUERY);
         }
         
         public override void UpdateAll() {

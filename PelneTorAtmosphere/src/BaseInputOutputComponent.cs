@@ -129,7 +129,7 @@ namespace PelneTor.Atmosphere
                     var levelDb = (short)(level.state ?? 0);
                     // Maps MIN_LEVEL_DB..MAX_LEVEL_DB onto MIN_LEVEL_PERCENT..ushort.MaxValue, the
                     // full analog range, not MAX_LEVEL_PERCENT.
-                    var levelPercent = (ushort)(level.state.HasValue ? level.state.Value.Scale((short)Constants.MIN_LEVEL_DB, (short)Constants.MAX_LEVEL_DB, (ushort)Constants.MIN_LEVEL_PERCENT, ushort.MaxValue) : 0);
+                    var levelPercent = (ushort)(level.state.HasValue ? level.state.Value.Scale(Constants.MIN_LEVEL_DB, Constants.MAX_LEVEL_DB, Constants.MIN_LEVEL_PERCENT, ushort.MaxValue) : 0);
 
                     OnLevelDbChange(this, new Int16EventArgs(levelDb));
                     if (OnLevelPercentChange != null)
@@ -150,7 +150,7 @@ namespace PelneTor.Atmosphere
                 {
                     // An unknown meter value reports 0 on both outputs, the same as level.
                     var meterDb = (short)(meter.state ?? 0);
-                    var meterPercent = (ushort)(meter.state.HasValue ? meter.state.Value.Scale((short)Constants.MIN_LEVEL_DB, (short)Constants.MAX_LEVEL_DB, (ushort)Constants.MIN_LEVEL_PERCENT, ushort.MaxValue) : 0);
+                    var meterPercent = (ushort)(meter.state.HasValue ? meter.state.Value.Scale(Constants.MIN_LEVEL_DB, Constants.MAX_LEVEL_DB, Constants.MIN_LEVEL_PERCENT, ushort.MaxValue) : 0);
 
                     OnMeterDbChange(this, new Int16EventArgs(meterDb));
                     if (OnMeterPercentChange != null)
@@ -202,9 +202,9 @@ namespace PelneTor.Atmosphere
         {
             Debug(string.Format("Subscribe"));
 
-            SendMessage(name, MethodMap.SUBSCRIBE, (ushort)Constants.PRIORITY_COMMAND);
-            SendMessage(level, MethodMap.SUBSCRIBE, (ushort)Constants.PRIORITY_COMMAND);
-            SendMessage(mute, MethodMap.SUBSCRIBE, (ushort)Constants.PRIORITY_COMMAND);
+            SendMessage(name, MethodMap.SUBSCRIBE, Constants.PRIORITY_COMMAND);
+            SendMessage(level, MethodMap.SUBSCRIBE, Constants.PRIORITY_COMMAND);
+            SendMessage(mute, MethodMap.SUBSCRIBE, Constants.PRIORITY_COMMAND);
         }
 
         #endregion
@@ -264,23 +264,23 @@ namespace PelneTor.Atmosphere
         public void SetLevelDb(short value)
         {
             Debug(string.Format("SetLevelDb - {0}", value));
-            SendMessage(level, MethodMap.SET, value.ToString(), (ushort)Constants.PRIORITY_COMMAND);
+            SendMessage(level, MethodMap.SET, value.ToString(), Constants.PRIORITY_COMMAND);
         }
 
         public void SetLevelPercent(ushort value)
         {
             // Inverse of the percent feedback: 0 maps to MIN_LEVEL_DB and ushort.MaxValue to
             // MAX_LEVEL_DB.
-            var levelDb = value.Scale((ushort)Constants.MIN_LEVEL_PERCENT, ushort.MaxValue, (short)Constants.MIN_LEVEL_DB, (short)Constants.MAX_LEVEL_DB);
+            var levelDb = value.Scale(Constants.MIN_LEVEL_PERCENT, ushort.MaxValue, Constants.MIN_LEVEL_DB, Constants.MAX_LEVEL_DB);
 
             Debug(string.Format("SetLevelPercent - {0}", levelDb));
-            SendMessage(level, MethodMap.SET, levelDb.ToString(), (ushort)Constants.PRIORITY_COMMAND);
+            SendMessage(level, MethodMap.SET, levelDb.ToString(), Constants.PRIORITY_COMMAND);
         }
 
         public void SetMute(ushort state)
         {
             Debug(string.Format("SetMute - {0}", state));
-            SendMessage(mute, MethodMap.SET, state.ToString(), (ushort)Constants.PRIORITY_COMMAND);
+            SendMessage(mute, MethodMap.SET, state.ToString(), Constants.PRIORITY_COMMAND);
         }
 
         /// <summary>
@@ -308,9 +308,9 @@ namespace PelneTor.Atmosphere
         {
             Debug(string.Format("Poll"));
 
-            SendMessage(name, MethodMap.GET, (ushort)Constants.PRIORITY_QUERY);
-            SendMessage(level, MethodMap.GET, (ushort)Constants.PRIORITY_QUERY);
-            SendMessage(mute, MethodMap.GET, (ushort)Constants.PRIORITY_QUERY);
+            SendMessage(name, MethodMap.GET, Constants.PRIORITY_QUERY);
+            SendMessage(level, MethodMap.GET, Constants.PRIORITY_QUERY);
+            SendMessage(mute, MethodMap.GET, Constants.PRIORITY_QUERY);
         }
 
         public void EnableMetering(ushort state)
@@ -325,7 +325,7 @@ namespace PelneTor.Atmosphere
 
                 UpdateMeteringEnabled();
 
-                SendMessage(meter, meteringEnabled ? MethodMap.SUBSCRIBE : MethodMap.UNSUBSCRIBE, (ushort)Constants.PRIORITY_COMMAND);
+                SendMessage(meter, meteringEnabled ? MethodMap.SUBSCRIBE : MethodMap.UNSUBSCRIBE, Constants.PRIORITY_COMMAND);
             }
             catch (Exception e)
             {
@@ -379,14 +379,14 @@ namespace PelneTor.Atmosphere
         {
             if (currentRamp.Equals(RampType.Up))
             {
-                SendMessage(level, MethodMap.BUMP, stepSizeDB.ToString(), (ushort)Constants.PRIORITY_COMMAND);
+                SendMessage(level, MethodMap.BUMP, stepSizeDB.ToString(), Constants.PRIORITY_COMMAND);
             }
             else if (currentRamp.Equals(RampType.Down))
             {
                 // Negated for the downward bump: a stepSizeDB of 3 sends "-3".
                 var step = (short)(-stepSizeDB);
 
-                SendMessage(level, MethodMap.BUMP, step.ToString(), (ushort)Constants.PRIORITY_COMMAND);
+                SendMessage(level, MethodMap.BUMP, step.ToString(), Constants.PRIORITY_COMMAND);
             }
         }
 

@@ -71,7 +71,7 @@ namespace PelneTor.Atmosphere
             // The base subscriptions go out first, and the source subscription follows.
             base.Subscribe();
 
-            SendMessage(source, MethodMap.SUBSCRIBE, (ushort)Constants.PRIORITY_COMMAND);
+            SendMessage(source, MethodMap.SUBSCRIBE, Constants.PRIORITY_COMMAND);
         }
 
         #endregion
@@ -81,14 +81,14 @@ namespace PelneTor.Atmosphere
         public void SetSource(short value)
         {
             Debug(string.Format("SetSource - {0}", value));
-            SendMessage(source, MethodMap.SET, value.ToString(), (ushort)Constants.PRIORITY_COMMAND);
+            SendMessage(source, MethodMap.SET, value.ToString(), Constants.PRIORITY_COMMAND);
         }
 
         public override void Poll()
         {
             base.Poll();
 
-            SendMessage(source, MethodMap.GET, (ushort)Constants.PRIORITY_QUERY);
+            SendMessage(source, MethodMap.GET, Constants.PRIORITY_QUERY);
         }
 
         #endregion

@@ -107,7 +107,7 @@ namespace PelneTor.Atmosphere
                     Sender = this
                 };
                 // Subscriptions and polls are queued with priority 1, and set commands with 0.
-                commandProcessor.Enqueue(message, 1);
+                commandProcessor.Enqueue(message, Constants.PRIORITY_QUERY);
             }
         }
         #endregion
@@ -136,7 +136,7 @@ namespace PelneTor.Atmosphere
                     Message = new RequestWithId(MethodMap.SET.cmd, new ValueParam("TodaysBellSchedule", (short)value)),
                     Sender = this
                 };
-                commandProcessor.Enqueue(message, 0);
+                commandProcessor.Enqueue(message, Constants.PRIORITY_COMMAND);
             }
         }
         //---------------------------------------------------------------------
@@ -151,7 +151,7 @@ namespace PelneTor.Atmosphere
                     Message = new Request(MethodMap.GET.cmd, new FormatParam("TodaysBellSchedule", FormatMap.VALUE.cmd)),
                     Sender = this
                 };
-                commandProcessor.Enqueue(message, 1);
+                commandProcessor.Enqueue(message, Constants.PRIORITY_QUERY);
             }
         }
         //---------------------------------------------------------------------
@@ -215,7 +215,7 @@ namespace PelneTor.Atmosphere
                                     Sender = this
                                 };
                                 // The name comes back later as a separate StringParam reply.
-                                commandProcessor.Enqueue(message, 1);
+                                commandProcessor.Enqueue(message, Constants.PRIORITY_QUERY);
                             }
                         }
                         else

@@ -260,7 +260,7 @@ namespace PelneTor.Atmosphere {
 
 				// Before Connect, comm is null. The resulting exception is caught and logged, and
 				// the passthru is lost.
-				comm.Enqueue(package, 0);
+				comm.Enqueue(package, Constants.PRIORITY_COMMAND);
 			}
 			catch (System.Exception e) {
 				UpdateDebug(string.Format("SetPassthru.Exception - {0}", e.Message));
@@ -268,10 +268,10 @@ namespace PelneTor.Atmosphere {
 		}
 
 		/// <summary>
-		/// Default priority is 1.
+		/// Default priority is PRIORITY_QUERY.
 		/// </summary>
 		public void Enqueue(MessagePackage<Request> message) {
-			Enqueue(message, 1);
+			Enqueue(message, Constants.PRIORITY_QUERY);
 		}
 
 		/// <summary>
@@ -458,7 +458,7 @@ namespace PelneTor.Atmosphere {
 		/// Heartbeat interval in milliseconds.
 		/// </summary>
 		public int GetHeartbeatTime() {
-			return 30000;
+			return Constants.HEARTBEAT_TIME;
 		}
 
 		public void GetInitialized() {
@@ -479,7 +479,7 @@ namespace PelneTor.Atmosphere {
 		/// Response timeout in milliseconds.
 		/// </summary>
 		public int GetResponseTime() {
-			return 2000;
+			return Constants.RESPONSE_TIME;
 		}
 
 		public bool IsInitialized() {
@@ -508,7 +508,7 @@ namespace PelneTor.Atmosphere {
 					UpdateDebug(string.Format("SendHeartbeat"));
 					MessagePackage<Request> message = CommandBuilder.DoHeartbeat();
 					message.Sender = this;
-					comm.Enqueue(message, 1);
+					comm.Enqueue(message, Constants.PRIORITY_QUERY);
 		    }
 		}
 

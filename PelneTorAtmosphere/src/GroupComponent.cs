@@ -54,7 +54,7 @@ namespace PelneTor.Atmosphere
         {
             base.Subscribe();
 
-            SendMessage(active, MethodMap.SUBSCRIBE, (ushort)0);
+            SendMessage(active, MethodMap.SUBSCRIBE, Constants.PRIORITY_COMMAND);
         }
         #endregion
 
@@ -64,7 +64,7 @@ namespace PelneTor.Atmosphere
         {
             Debug(string.Format("SetActive - {0}", state));
 
-            SendMessage(active, MethodMap.SET, state.ToString(), (ushort)0);
+            SendMessage(active, MethodMap.SET, state.ToString(), Constants.PRIORITY_COMMAND);
         }
         //---------------------------------------------------------------------
         public void ToggleActive()
@@ -87,7 +87,7 @@ namespace PelneTor.Atmosphere
         {
             base.Poll();
 
-            SendMessage(active, MethodMap.GET, (ushort)1);
+            SendMessage(active, MethodMap.GET, Constants.PRIORITY_QUERY);
         }
         //---------------------------------------------------------------------
         public override void UpdateAll()

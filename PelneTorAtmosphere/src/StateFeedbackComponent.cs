@@ -80,8 +80,7 @@ namespace PelneTor.Atmosphere
 		{
 			Debug(string.Format("Subscribe"));
 
-			// Subscribe uses the value 0 and Poll uses 1; what these mean is up to SendMessage.
-			this.SendMessage(this.state, MethodMap.SUBSCRIBE, (ushort)0);
+			this.SendMessage(this.state, MethodMap.SUBSCRIBE, Constants.PRIORITY_COMMAND);
 		}
 
 		/// <summary>
@@ -109,7 +108,7 @@ namespace PelneTor.Atmosphere
 		{
 			Debug(string.Format("Poll"));
 
-			this.SendMessage(this.state, MethodMap.GET, (ushort)1);
+			this.SendMessage(this.state, MethodMap.GET, Constants.PRIORITY_QUERY);
 		}
 
 		public override void UpdateAll()

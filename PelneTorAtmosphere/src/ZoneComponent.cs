@@ -71,7 +71,7 @@ namespace PelneTor.Atmosphere
             base.Subscribe();
 
             // Sent after the base subscriptions, once, when the zone first initializes.
-            SendMessage(grouped, MethodMap.SUBSCRIBE, (ushort)Constants.PRIORITY_COMMAND);
+            SendMessage(grouped, MethodMap.SUBSCRIBE, Constants.PRIORITY_COMMAND);
         }
 
         #endregion
@@ -82,7 +82,7 @@ namespace PelneTor.Atmosphere
         {
             base.Poll();
 
-            SendMessage(grouped, MethodMap.GET, (ushort)Constants.PRIORITY_QUERY);
+            SendMessage(grouped, MethodMap.GET, Constants.PRIORITY_QUERY);
         }
 
         #endregion
