@@ -75,10 +75,9 @@ namespace PelneTor.Atmosphere
                 // does nothing.
                 if (active.state.HasValue)
                 {
-                    // newState holds the current state; the inverse is sent, so true sends 0 and
-                    // false sends 1.
-                    bool newState = active.state.Value;
-                    SetActive(newState ? (ushort)0 : (ushort)1);
+                    // The inverse of the current state is sent, so true sends 0 and false sends 1.
+                    bool currentState = active.state.Value;
+                    SetActive(currentState ? (ushort)0 : (ushort)1);
                 }
             }
         }
@@ -152,7 +151,7 @@ namespace PelneTor.Atmosphere
                                         initialized = true;
                                         UpdateInitialized();
 
-                                        Debug(string.Format("Component Initialized"));
+                                        Debug("Component Initialized");
                                         Subscribe();
                                     }
                                 }

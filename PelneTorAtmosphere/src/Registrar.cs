@@ -56,7 +56,7 @@ namespace PelneTor.Atmosphere
             if (debounceTimer == null)
             {
                 // Fires only after 5000 ms pass with no new registration.
-                debounceTimer = new CTimer(new CTimerCallbackFunction(OnDebounceTimerElasped), 5000);
+                debounceTimer = new CTimer(new CTimerCallbackFunction(OnDebounceTimerElapsed), 5000);
             }
         }
 
@@ -81,7 +81,7 @@ namespace PelneTor.Atmosphere
         /// registered earlier. The processors are copied under the lock, as Register may add one
         /// meanwhile.
         /// </summary>
-        private static void OnDebounceTimerElasped(object sender)
+        private static void OnDebounceTimerElapsed(object sender)
         {
             if (processors != null)
             {
