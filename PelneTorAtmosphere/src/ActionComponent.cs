@@ -58,7 +58,7 @@ namespace PelneTor.Atmosphere {
         }
 
         private void Subscribe() {
-            Debug(string.Format("Subscribe"));
+            Debug("Subscribe");
             SendMessage(name, MethodMap.SUBSCRIBE, Constants.PRIORITY_COMMAND);
         }
 
@@ -76,7 +76,7 @@ namespace PelneTor.Atmosphere {
         }
 
         public void TriggerAction() {
-            Debug(string.Format("TriggerAction"));
+            Debug("TriggerAction");
             if (commandProcessor != null) {
                 // The param is the action cmd and the index joined by an underscore, so index 3
                 // gives "<cmd>_3".
@@ -90,7 +90,7 @@ namespace PelneTor.Atmosphere {
         }
 
         public override void Poll() {
-            Debug(string.Format("Poll"));
+            Debug("Poll");
             SendMessage(name, MethodMap.GET, Constants.PRIORITY_QUERY);
         }
         
@@ -129,7 +129,7 @@ namespace PelneTor.Atmosphere {
                                 if (!initialized && IsInitialized()) {
                                     initialized = true;
                                     UpdateInitialized();
-                                    Debug(string.Format("Component Initialized"));
+                                    Debug("Component Initialized");
                                     Subscribe();
                                 }
                             }

@@ -126,7 +126,7 @@ namespace PelneTor.Atmosphere
                 if (OnLevelDbChange != null)
                 {
                     // An unknown level reports 0 on both the dB and the percent outputs.
-                    var levelDb = (short)(level.state ?? 0);
+                    var levelDb = level.state ?? 0;
                     // Maps MIN_LEVEL_DB..MAX_LEVEL_DB onto MIN_LEVEL_PERCENT..ushort.MaxValue, the
                     // full analog range, not MAX_LEVEL_PERCENT.
                     var levelPercent = (ushort)(level.state.HasValue ? level.state.Value.Scale(Constants.MIN_LEVEL_DB, Constants.MAX_LEVEL_DB, Constants.MIN_LEVEL_PERCENT, ushort.MaxValue) : 0);
@@ -149,7 +149,7 @@ namespace PelneTor.Atmosphere
                 if (OnMeterDbChange != null)
                 {
                     // An unknown meter value reports 0 on both outputs, the same as level.
-                    var meterDb = (short)(meter.state ?? 0);
+                    var meterDb = meter.state ?? 0;
                     var meterPercent = (ushort)(meter.state.HasValue ? meter.state.Value.Scale(Constants.MIN_LEVEL_DB, Constants.MAX_LEVEL_DB, Constants.MIN_LEVEL_PERCENT, ushort.MaxValue) : 0);
 
                     OnMeterDbChange(this, new Int16EventArgs(meterDb));
@@ -200,7 +200,7 @@ namespace PelneTor.Atmosphere
         /// </summary>
         protected virtual void Subscribe()
         {
-            Debug(string.Format("Subscribe"));
+            Debug("Subscribe");
 
             SendMessage(name, MethodMap.SUBSCRIBE, Constants.PRIORITY_COMMAND);
             SendMessage(level, MethodMap.SUBSCRIBE, Constants.PRIORITY_COMMAND);
@@ -229,7 +229,7 @@ namespace PelneTor.Atmosphere
 
         public void RampLevelUp()
         {
-            Debug(string.Format("RampLevelUp"));
+            Debug("RampLevelUp");
 
             // Stopping first drops any pending tick of the previous ramp. The first step is then
             // sent at once, and the timer repeats it every RAMP_TIME.
@@ -243,7 +243,7 @@ namespace PelneTor.Atmosphere
 
         public void RampLevelDown()
         {
-            Debug(string.Format("RampLevelDown"));
+            Debug("RampLevelDown");
 
             StopRampTimer();
 
@@ -255,7 +255,7 @@ namespace PelneTor.Atmosphere
 
         public void RampLevelStop()
         {
-            Debug(string.Format("RampLevelStop"));
+            Debug("RampLevelStop");
 
             // currentRamp keeps its value, but with no timer no further steps are sent.
             StopRampTimer();
@@ -306,7 +306,7 @@ namespace PelneTor.Atmosphere
         /// </summary>
         public override void Poll()
         {
-            Debug(string.Format("Poll"));
+            Debug("Poll");
 
             SendMessage(name, MethodMap.GET, Constants.PRIORITY_QUERY);
             SendMessage(level, MethodMap.GET, Constants.PRIORITY_QUERY);
@@ -467,7 +467,7 @@ namespace PelneTor.Atmosphere
 
                                     UpdateInitialized();
 
-                                    Debug(string.Format("Component Initialized"));
+                                    Debug("Component Initialized");
 
                                     Subscribe();
                                 }

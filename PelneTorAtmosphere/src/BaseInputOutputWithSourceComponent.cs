@@ -56,7 +56,7 @@ namespace PelneTor.Atmosphere
             {
                 // An unknown source reports -1 rather than 0.
                 if (OnSourceChange != null)
-                    OnSourceChange(this, new Int16EventArgs((short)(source.state ?? -1)));
+                    OnSourceChange(this, new Int16EventArgs(source.state ?? -1));
             }
             catch (Exception e)
             {
@@ -151,7 +151,7 @@ namespace PelneTor.Atmosphere
 
                                         UpdateInitialized();
 
-                                        Debug(string.Format("Component Initialized"));
+                                        Debug("Component Initialized");
 
                                         Subscribe();
                                     }

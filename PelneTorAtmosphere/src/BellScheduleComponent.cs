@@ -97,7 +97,7 @@ namespace PelneTor.Atmosphere
         //---------------------------------------------------------------------
         private void Subscribe()
         {
-            Debug(string.Format("Subscribe"));
+            Debug("Subscribe");
 
             if (commandProcessor != null)
             {
@@ -142,7 +142,7 @@ namespace PelneTor.Atmosphere
         //---------------------------------------------------------------------
         public override void Poll()
         {
-            Debug(string.Format("Poll"));
+            Debug("Poll");
 
             if (commandProcessor != null)
             {
@@ -257,7 +257,7 @@ namespace PelneTor.Atmosphere
                     initialized = true;
                     UpdateInitialized();
 
-                    Debug(string.Format("Component Initialized"));
+                    Debug("Component Initialized");
 
                     Subscribe();
                 }

@@ -505,7 +505,7 @@ namespace PelneTor.Atmosphere {
 		public void SendHeartbeat() {
 		    // Skipped when no queue exists or the queue reports it is not ready.
 		    if (comm != null && comm.IsReady()) {
-					UpdateDebug(string.Format("SendHeartbeat"));
+					UpdateDebug("SendHeartbeat");
 					MessagePackage<Request> message = CommandBuilder.DoHeartbeat();
 					message.Sender = this;
 					comm.Enqueue(message, Constants.PRIORITY_QUERY);

@@ -7,11 +7,8 @@ namespace PelneTor.Atmosphere {
         /// missing or the last "}" comes before the first "{".
         /// </summary>
         public static string CleanResponse(string response) {
-            int open = -1;
-            int close = -1;
-
-            open = response.IndexOf("{");
-            close = response.LastIndexOf("}");
+            int open = response.IndexOf("{");
+            int close = response.LastIndexOf("}");
 
             if (open >= 0 && close > open) {
                 return response.Substring(open, close - open + 1);

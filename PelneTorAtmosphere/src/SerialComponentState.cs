@@ -1,5 +1,4 @@
 using ZENLETIX.SimplSharp.Library.Comm.Model;
-using System.Runtime.CompilerServices;
 
 namespace PelneTor.Atmosphere
 {
@@ -19,14 +18,12 @@ namespace PelneTor.Atmosphere
 			// empty by an update.
 			if (!string.IsNullOrEmpty(value))
 			{
-				string tmpState = value;
-
-				if (this.state == null || !tmpState.Equals(this.state))
+				if (this.state == null || !value.Equals(this.state))
 				{
-					this.state = tmpState;
+					this.state = value;
 
 					if (this.OnComponentStateUpdate != null)
-						OnComponentStateUpdate(this, new SerialEventArgs(tmpState));
+						OnComponentStateUpdate(this, new SerialEventArgs(value));
 				}
 			}
 		}

@@ -1,5 +1,4 @@
 using ZENLETIX.SimplSharp.Library.Comm.Model;
-using System.Runtime.CompilerServices;
 
 namespace PelneTor.Atmosphere
 {

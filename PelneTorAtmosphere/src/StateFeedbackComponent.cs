@@ -78,7 +78,7 @@ namespace PelneTor.Atmosphere
 
 		private void Subscribe()
 		{
-			Debug(string.Format("Subscribe"));
+			Debug("Subscribe");
 
 			this.SendMessage(this.state, MethodMap.SUBSCRIBE, Constants.PRIORITY_COMMAND);
 		}
@@ -106,7 +106,7 @@ namespace PelneTor.Atmosphere
 		/// </summary>
 		public override void Poll()
 		{
-			Debug(string.Format("Poll"));
+			Debug("Poll");
 
 			this.SendMessage(this.state, MethodMap.GET, Constants.PRIORITY_QUERY);
 		}
@@ -167,7 +167,7 @@ namespace PelneTor.Atmosphere
 									this.initialized = true;
 									this.UpdateInitialized();
 
-									Debug(string.Format("Component Initialized"));
+									Debug("Component Initialized");
 
 									this.Subscribe();
 								}

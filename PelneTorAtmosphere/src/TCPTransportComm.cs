@@ -35,23 +35,11 @@ namespace PelneTor.Atmosphere
 				this.debugger.Debug(string.Format("TCPTransportComm - {0}", message));
 		}
 
-
-
-
 		public void Configure(ITCPTransportListener transportListener, string ipAddress)
 		{
 			this.transportListener = transportListener;
 			this.ipAddress = ipAddress;
 		}
-
-
-
-
-
-
-
-
-
 
 		public void Connect()
 		{
@@ -173,16 +161,13 @@ namespace PelneTor.Atmosphere
 					// next read.
 					while (this.buffer.Length() > 0)
 					{
-						int idx;
-
-						if ((idx = this.buffer.IndexOf("\n")) < 0)
+						int idx = this.buffer.IndexOf("\n");
+						if (idx < 0)
 						{
 							break;
 						}
 
-						ByteBuffer data;
-
-						data = this.buffer.SubByteBuffer(0, idx + 1);
+						ByteBuffer data = this.buffer.SubByteBuffer(0, idx + 1);
 						// The message and its newline are removed before parsing, so a bad line is
 						// dropped rather than retried.
 						this.buffer.Delete(0, idx + 1);

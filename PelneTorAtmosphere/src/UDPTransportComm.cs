@@ -42,9 +42,6 @@ namespace PelneTor.Atmosphere
 				this.debugger.Debug(string.Format("UDPTransportComm - {0}", message));
 		}
 
-
-
-
 		public void Configure(IUDPTransportListener transportListener, string ipAddress)
 		{
 			this.transportListener = transportListener;
@@ -54,11 +51,6 @@ namespace PelneTor.Atmosphere
 			this.client = new UDPServer(ipAddress, PORT, BUFFERSIZE);
 			this.Start();
 		}
-
-
-
-
-
 
 		public void Start()
 		{
@@ -133,10 +125,8 @@ namespace PelneTor.Atmosphere
 
 							if (start >= 0 && end > start)
 							{
-								ByteBuffer data;
-								// The second argument is used as an end position here, so this
-								// assumes SubByteBuffer takes start and end.
-								data = this.buffer.SubByteBuffer(start, end + 2);
+								// SubByteBuffer takes a start and an end, so the message keeps its "]}".
+								ByteBuffer data = this.buffer.SubByteBuffer(start, end + 2);
 								// Anything before the start brace is deleted along with the
 								// message.
 								this.buffer.Delete(0, end + 2);

@@ -145,7 +145,7 @@ namespace PelneTor.Atmosphere
 
                                         UpdateInitialized();
 
-                                        Debug(string.Format("Component Initialized"));
+                                        Debug("Component Initialized");
 
                                         Subscribe();
                                     }
